@@ -88,7 +88,7 @@ namespace UnityEngine {
 			prefs[key] = value;
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, object> p in data) {
-				lines.Add(p.Key + "\t" + (p.Value is int ? "int" : "float") + "\t" + ((System.IFormattable)p.Value).ToString("R", CultureInfo.InvariantCulture));
+				lines.Add(p.Key + (p.Value is int ? "\tint\t" + ((int)p.Value).ToString(CultureInfo.InvariantCulture) : "\tfloat\t" + ((float)p.Value).ToString("R", CultureInfo.InvariantCulture)));
 			}
 			File.WriteAllLines(file, lines);
 		}
