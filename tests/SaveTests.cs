@@ -2,8 +2,6 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class SaveTests {
 	[Fact]
 	public void SavedProgressLoadsBack() {

@@ -84,6 +84,8 @@ namespace UnityEngine {
 			}
 		}
 
+		internal static void forget() { loadedFrom = null; }
+
 		static void set(string key, object value) {
 			prefs[key] = value;
 			List<string> lines = new List<string>();
