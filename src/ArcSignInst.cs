@@ -116,7 +116,7 @@ public class ArcSignInst : MonoBehaviour {
             gameObject.transform.position = oldpos;
             dragging = false;
         }
-        else
+        else if (dragging)
         {
             dragging = false;
             // Never placed: it goes back to the spawner and this object is destroyed.
