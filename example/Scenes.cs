@@ -74,7 +74,7 @@ public static class Scenes {
 		digits[10] = pic("combo x", 0.4f, 0.6f);
 		number = prefab("Digit", null);
 		circleTile = prefab("Tile circle", pic("circle", 2.56f, 2.56f));
-		lineTile = prefab("Tile line", pic("line", 2.56f, 0.16f));
+		lineTile = prefab("Tile line", pic("line", 4.5f, 0.16f));
 		tile = prefab("Tile", pic("tile", 5.12f, 5.12f), 2.4f);
 		Host.Add<AudioSource>(tile);
 		Host.Add<LevelTileSelect>(tile, "ting", ting, "selPic", pic("tile selected", 5.12f, 5.12f), "savedPic", pic("tile saved", 5.12f, 5.12f));
@@ -94,7 +94,7 @@ public static class Scenes {
 		}
 		GameObject magic = prefab("LineMagic", null);
 		Host.Add<LineMagic>(magic, "pics", pics("magic", 3));
-		line = prefab("Line", pic("line", 2.56f, 0.16f));
+		line = prefab("Line", pic("line", 4.5f, 0.16f));
 		Host.Add<LineInst>(line);
 		Host.Add<ParticleSystem>(line);
 		Host.Add<SpawnLineSigils>(line, "magPrefab", magic);
