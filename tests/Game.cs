@@ -31,6 +31,15 @@ public class Game {
 		Frames(2);
 	}
 
+	/// <summary>A run past the menu, with pack and level chosen, opened at scene.</summary>
+	public static Game Open(string scene, int pack, int level = 0) {
+		Game g = new Game("Menu");
+		StoreCont.packSelected = pack;
+		LevelTileSpawner.levelselect = level;
+		g.Go(scene);
+		return g;
+	}
+
 	/// <summary>Loads a scene as the game would, and runs its first frames.</summary>
 	public void Go(string scene) {
 		Host.Load(scene);

@@ -104,10 +104,7 @@ public class JobTests {
 
 	[Fact]
 	public void APuzzleIsSolvedByDraggingSigilsOntoNodes() {
-		Game g = new Game("Menu");
-		StoreCont.packSelected = 1;
-		LevelTileSpawner.levelselect = 0;
-		g.Go("MainTest");
+		Game g = Game.Open("MainTest", 1);
 		g.Wait(0.2f);
 		Assert.Equal("digit 1", g.Get<SpriteRenderer>("Digit(Clone)").sprite.name);
 		Camera cam = g.Get<Camera>("Main Camera");
@@ -136,10 +133,7 @@ public class JobTests {
 
 	[Fact]
 	public void BackFromAPuzzleSavesTheSigilsAndReopeningRestoresThem() {
-		Game g = new Game("Menu");
-		StoreCont.packSelected = 1;
-		LevelTileSpawner.levelselect = 0;
-		g.Go("MainTest");
+		Game g = Game.Open("MainTest", 1);
 		g.Wait(0.2f);
 		g.Drag(g.At("Sign(Clone)", 0), g.At(g.Node(4, 0)));
 		g.TapThrough("Back");
@@ -168,9 +162,7 @@ public class JobTests {
 
 	[Fact]
 	public void AnArcadeRunScoresComboAndEndsOnAFullTray() {
-		Game g = new Game("Menu");
-		StoreCont.packSelected = 101;
-		g.Go("ArcadePlay");
+		Game g = Game.Open("ArcadePlay", 101);
 		g.Frames(10);
 		DrawerArc drawer = g.Get<DrawerArc>("DrawerArc");
 		Assert.Equal(3, drawer.numLines());

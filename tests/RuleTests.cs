@@ -13,10 +13,7 @@ public class RuleTests {
 	static readonly Color unlit = Color.white - new Color(0, 0, 0, 0.4f);
 
 	static Game puzzle(int pack, int level) {
-		Game g = new Game("Menu");
-		StoreCont.packSelected = pack;
-		LevelTileSpawner.levelselect = level;
-		g.Go("MainTest");
+		Game g = Game.Open("MainTest", pack, level);
 		g.Wait(0.2f);
 		return g;
 	}
@@ -86,9 +83,7 @@ public class RuleTests {
 
 	[Fact]
 	public void ArcadeScoresGrowWithTheComboUntilItRunsOut() {
-		Game g = new Game("Menu");
-		StoreCont.packSelected = 101;
-		g.Go("ArcadePlay");
+		Game g = Game.Open("ArcadePlay", 101);
 		g.Frames(10);
 		DrawerArc drawer = g.Get<DrawerArc>("DrawerArc");
 		drawer.comboMult = 3;
