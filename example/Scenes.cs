@@ -9,9 +9,8 @@ public static class Scenes {
 	static Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
 	static AudioClip ting, glob;
 	static Sprite[] digits;
-	static GameObject number, tile, circleTile, lineTile, node, line, flash, arcSign;
+	static GameObject number, tile, circleTile, lineTile, node, line, flash, sign, arcSign;
 	static GameObject[] circles, titles;
-	static GameObject sign;
 
 	public static void Register() {
 		prefabs();
