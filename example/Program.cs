@@ -19,9 +19,7 @@ public static class Program {
 			Console.WriteLine("> " + line.Trim());
 			try {
 				run(w);
-			} catch (FormatException) {
-				Console.WriteLine("usage: touch X Y [X2 Y2] | release | tap X Y | key escape | wait SECONDS | screen W H | show [TEXT]");
-			} catch (IndexOutOfRangeException) {
+			} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
 				Console.WriteLine("usage: touch X Y [X2 Y2] | release | tap X Y | key escape | wait SECONDS | screen W H | show [TEXT]");
 			}
 		}

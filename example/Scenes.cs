@@ -140,6 +140,16 @@ public static class Scenes {
 		return b;
 	}
 
+	/// <summary>The left and right arrows (Arrow or ArrowTut) at the bottom of the screen.</summary>
+	static void arrows<T>(GameObject cam, params object[] fields) where T : Component {
+		for (int d = -1; d <= 1; d += 2) {
+			GameObject a = look(obj(d < 0 ? "Arrow left" : "Arrow right", 2 * d, -4, cam, 6), pic("arrow", 0.8f, 0.8f), 0.5f);
+			List<object> all = new List<object> { "direction", d, "cameraobj", cam, "nonglow", pic("arrow", 0.8f, 0.8f), "glow", pic("arrow glow", 0.8f, 0.8f) };
+			all.AddRange(fields);
+			Host.Add<T>(a, all.ToArray());
+		}
+	}
+
 	static void backgrounds(GameObject cam, List<GameObject> list) {
 		for (int i = 0; i < 2; i++) {
 			GameObject b = obj("Background " + (i + 1), 0, 0, null, 2);
@@ -204,10 +214,7 @@ public static class Scenes {
 		GameObject f = fade(cam);
 		Host.Add<LevelTileSpawner>(spawner, "cameraobj", cam, "fade", f, "llprefab", tile);
 		Host.Add<CamPanLevelSelect>(cam, "spawnerobj", spawner);
-		for (int d = -1; d <= 1; d += 2) {
-			GameObject a = look(obj(d < 0 ? "Arrow left" : "Arrow right", 2 * d, -4, cam, 6), pic("arrow", 0.8f, 0.8f), 0.5f);
-			Host.Add<Arrow>(a, "direction", d, "cameraobj", cam, "spawnerobj", spawner, "nonglow", pic("arrow", 0.8f, 0.8f), "glow", pic("arrow glow", 0.8f, 0.8f));
-		}
+		arrows<Arrow>(cam, "spawnerobj", spawner);
 		Host.Add<SelectionTitle>(obj("SelectionTitle", 0, 4.3f), "pics", titles, "cam", cam);
 		back<Back>(cam, f, "PackSelection", "tile", spawner, "cam", cam);
 	}
@@ -305,10 +312,7 @@ public static class Scenes {
 			pages[i] = look(obj("Page " + (i + 1), 0, 0), pic("tutorial " + (i + 1), 5, 7));
 		}
 		Host.Add<tutspawn>(obj("tutspawn", 0, 0), "tuts", pages);
-		for (int d = -1; d <= 1; d += 2) {
-			GameObject a = look(obj(d < 0 ? "Arrow left" : "Arrow right", 2 * d, -4, cam, 6), pic("arrow", 0.8f, 0.8f), 0.5f);
-			Host.Add<ArrowTut>(a, "direction", d, "cameraobj", cam, "nonglow", pic("arrow", 0.8f, 0.8f), "glow", pic("arrow glow", 0.8f, 0.8f));
-		}
+		arrows<ArrowTut>(cam);
 		Host.Add<OrientContTut>(obj("OrientContTut", 0, 0));
 		back<Back>(cam, f, "Menu");
 	}
