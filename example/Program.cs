@@ -10,6 +10,8 @@ public static class Program {
 		Host.DataPath = args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "save");
 		Scenes.Register();
 		Host.Load("Splash");
+		// A device shows the first frame before a finger or a key can reach it.
+		Host.Frame();
 		string line;
 		while (!Host.QuitAsked && (line = Console.ReadLine()) != null) {
 			string[] w = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

@@ -231,7 +231,7 @@ public static class Scenes {
 	}
 
 	static void arcadeSelect() {
-		GameObject cam = camera();
+		GameObject cam = camera(8);
 		GameObject f = fade(cam);
 		Host.Add<LoadArc>(obj("LoadArc", 0, 0));
 		for (int i = 0; i < ArcadeData.packar[0].getlength(); i++) {
@@ -312,6 +312,9 @@ public static class Scenes {
 			pages[i] = look(obj("Page " + (i + 1), 0, 0), pic("tutorial " + (i + 1), 5, 7));
 		}
 		Host.Add<tutspawn>(obj("tutspawn", 0, 0), "tuts", pages);
+		GameObject menu = look(obj("Button Menu", 0, -2, pages[8]), pic("text Menu", 3, 0.8f), 0.5f);
+		Host.Add<AudioSource>(menu);
+		Host.Add<ButtonScript>(menu, "ting", ting, "fade", f, "glow", pic("text Menu glow", 3, 0.8f));
 		arrows<ArrowTut>(cam);
 		Host.Add<OrientContTut>(obj("OrientContTut", 0, 0));
 		back<Back>(cam, f, "Menu");

@@ -216,8 +216,6 @@ public class ArcadeSigilSpawner : MonoBehaviour
     }
     IEnumerator spawnSigils()
     {
-        // Resets count to 0, which overrides a spawncount restored in Start.
-        count = 0;
         while (playing && this.gameObject!=null)
         {
             // The delay drops from 5 s toward 2 s as count grows. count 0 gives 5 s, count 20

@@ -103,8 +103,7 @@ public class CamMove : MonoBehaviour {
 					float lastOrtho = gameObject.GetComponent<Camera>().orthographicSize;
 					Vector3 newTouchpos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(newOrtho.x, newOrtho.y, 0));
 
-					// Zooming in here uses the fixed lower bound 5, not minZoom.
-					gameObject.GetComponent<Camera>().orthographicSize = Mathf.Clamp(lastOrtho * (1f+factor), 5, 2f*lerpSizeEnd);
+					gameObject.GetComponent<Camera>().orthographicSize = Mathf.Clamp(lastOrtho * (1f+factor), minZoom, 2f*lerpSizeEnd);
 					Vector3 newMovepos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(newOrtho.x, newOrtho.y, -10));
 					gameObject.transform.position = new Vector3(Mathf.Clamp(gameObject.transform.position.x + (newTouchpos.x - newMovepos.x), mid.x-span.x, mid.x+span.x),
 						Mathf.Clamp(gameObject.transform.position.y + (newTouchpos.y - newMovepos.y), mid.y - span.y, mid.y+span.y), -10);

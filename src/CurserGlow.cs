@@ -8,7 +8,8 @@ public class CurserGlow : MonoBehaviour
 
     private void Start()
     {
-        // Removes the object as soon as it starts, so Update never runs and cam is never assigned.
+        cam = camobj.GetComponent<Camera>();
+        // Removes the object at the end of its first frame, so Update runs once.
         Destroy(this.gameObject);
     }
 

@@ -28,6 +28,10 @@ public class Music : MonoBehaviour
 		{
 			GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("VolumeM");
 		}
+		if (PlayerPrefs.HasKey("VolumeS")) 
+		{
+			AudioListener.volume = PlayerPrefs.GetFloat("VolumeS");
+		}
 	}
 
 	void Update () 

@@ -57,7 +57,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 				bf.Binder = new SaveBinder();
 				FileStream file = File.Open (Application.persistentDataPath + "/gamedata.sav", FileMode.Open);
 				// Only ArgumentException is caught; other deserialization errors, including those
-				// raised by the binder, propagate and leave the stream open.
+				// raised by the binder, propagate after the stream is closed.
 				try {
 					savedGame = (Gamestate)bf.Deserialize(file);
 				}
@@ -65,8 +65,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 			
 				}
 				finally {
+					file.Close();
 				}
-				file.Close();
 			}
 
 			if(File.Exists(Application.persistentDataPath + "/signdata.sav")) {
@@ -80,8 +80,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 				}
 				finally {
+					file2.Close();
 				}
-				file2.Close();
 			}
 		}
 
@@ -107,8 +107,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 				catch (System.ArgumentException){
 				}
 				finally {
+					file.Close();
 				}
-				file.Close();
 			}
 		}
 	}

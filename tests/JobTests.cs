@@ -233,8 +233,12 @@ public class JobTests {
 
 		g = new Game("Menu", g.Path);
 		Assert.Equal(0.25f, Music.instance.GetComponent<AudioSource>().volume, 2);
+		Host.SetScreen(1920, 1080);
+		g.Frames(1);
+		Assert.Equal(1080, Screen.width);
 		Assert.False(SaveLoad.savedGame.getDone(1, 0));
 		g.TapThrough("Button Options");
+		Assert.True(g.Heard("sound: ting at volume 0.5"));
 		Assert.Equal(0, g.Find("Sound knob").transform.position.x, 2);
 		Assert.Equal(0.33f, g.Get<SpriteRenderer>("Glow option").color.a, 2);
 		Assert.Equal(0.33f, g.Get<SpriteRenderer>("Background option").color.a, 2);

@@ -47,6 +47,18 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void SpreadingFingersNeverMakesThePuzzleCameraLarger() {
+		Game g = puzzle(1, 0);
+		Camera cam = g.Get<Camera>("Main Camera");
+		float size = cam.orthographicSize;
+		g.Touch(new Vector2(500, 1400), new Vector2(600, 1400));
+		g.Touch(new Vector2(450, 1400), new Vector2(650, 1400));
+		g.Touch(new Vector2(300, 1400), new Vector2(800, 1400));
+		g.Release();
+		Assert.True(cam.orthographicSize <= size);
+	}
+
+	[Fact]
 	public void SaveKeysMatchOnlyTheirOwnPackAndLevel() {
 		Gamestate state = new Gamestate();
 		state.setDone(1, 2, true);
@@ -79,6 +91,8 @@ public class RuleTests {
 		Gamestate before = SaveLoad.savedGame;
 		Assert.Throws<SerializationException>(() => SaveLoad.Load());
 		Assert.Same(before, SaveLoad.savedGame);
+		SaveLoad.Save();
+		Assert.True(new FileInfo(Path.Combine(Host.DataPath, "gamedata.sav")).Length > 0);
 	}
 
 	[Fact]

@@ -49,9 +49,17 @@ namespace UnityEngine {
 
 	public enum ScreenOrientation { Portrait, LandscapeRight, AutoRotation }
 
+	/// <summary>The size the host gives (the device as held), shown turned to a locked orientation.</summary>
 	public static class Screen {
-		public static int width { get; internal set; } = 1080;
-		public static int height { get; internal set; } = 1920;
+		internal static int heldWidth = 1080, heldHeight = 1920;
+		public static int width { get { return turned ? heldHeight : heldWidth; } }
+		public static int height { get { return turned ? heldWidth : heldHeight; } }
+		static bool turned {
+			get {
+				return orientation == ScreenOrientation.Portrait ? heldWidth > heldHeight
+					: orientation == ScreenOrientation.LandscapeRight && heldWidth < heldHeight;
+			}
+		}
 		public static bool fullScreen = true;
 		public static ScreenOrientation orientation = ScreenOrientation.AutoRotation;
 	}
