@@ -226,8 +226,8 @@ public class ArcSignInst : MonoBehaviour {
     private void findNearest()
     {
         int index = 0;
-        // Starts from nodes[0], so the list must not be empty.
-        float dist = (nodes[0].transform.position - gameObject.transform.position).magnitude;
+        // Starts from no best, so the first free node wins; the list must not be empty.
+        float dist = Mathf.Infinity;
         for(int i=0; i<nodes.Count; i++)
         {
             // Releases every node this symbol holds before choosing again, so it never holds two
@@ -237,9 +237,9 @@ public class ArcSignInst : MonoBehaviour {
                 nodes[i].GetComponent<NodeInst>().changeNode(null);
                 nodes[i].GetComponent<NodeInst>().ocupied = false;
             }
-            // A closer node must beat the current best by more than 2% to win, which keeps the
+            // A closer free node must beat the current best by more than 2% to win, which keeps the
             // choice from flickering between nodes at nearly equal distance.
-            if (((nodes[i].transform.position - gameObject.transform.position).magnitude < (.98f*dist)) && !nodes[index].GetComponent<NodeInst>().ocupied)
+            if (((nodes[i].transform.position - gameObject.transform.position).magnitude < (.98f*dist)) && !nodes[i].GetComponent<NodeInst>().ocupied)
             {
                 index = i;
                 dist = (nodes[i].transform.position - gameObject.transform.position).magnitude;
@@ -305,7 +305,7 @@ public class ArcSignInst : MonoBehaviour {
                 // Draws from one fewer colour and skips over the last pick, so the same colour
                 // never shows twice in a row. With 3 colours and a last pick of 1, a draw of 1
                 // becomes 2.
-                int rand = Mathf.FloorToInt(UnityEngine.Random.value * (colors.Length - 1));
+                int rand = Mathf.Min(Mathf.FloorToInt(UnityEngine.Random.value * (colors.Length - 1)), colors.Length - 2);
                 if (rand >= preRand)
                 {
                     rand++;

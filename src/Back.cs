@@ -30,8 +30,8 @@ public class Back : MonoBehaviour
     {
 
 
-        // The exiting flag keeps repeated Escape presses from starting a second fade. The tap path
-        // below does not set this flag.
+        // The exiting flag keeps repeated Escape presses and taps from starting a second fade. The
+        // tap path below sets it too.
         if (Input.GetKeyDown(KeyCode.Escape) && !exiting)
         {
 
@@ -66,8 +66,9 @@ public class Back : MonoBehaviour
         {
             // Counts as a tap only when the finger moved less than one pixel vertically, so a drag
             // that ends on the button does nothing.
-            if (Mathf.Abs(prespos - Inp.getPos().y) < 1)
+            if (Mathf.Abs(prespos - Inp.getPos().y) < 1 && !exiting)
             {
+                exiting = true;
                 GetComponent<AudioSource>().PlayOneShot(ting);
 
                 if (draw != null)

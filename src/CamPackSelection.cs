@@ -54,6 +54,7 @@ public class CamPackSelection : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(GetComponent<Camera>().aspect!=asp){
+			float oldasp = Mathf.Max(asp, 1f);
 			asp = GetComponent<Camera>().aspect;
 			if(asp<1f){
 				gameObject.GetComponent<Camera>().orthographicSize = 5;
@@ -65,8 +66,9 @@ public class CamPackSelection : MonoBehaviour {
 				grad.transform.localPosition = new Vector3(0, gradpos/asp, 3);
 				back.transform.localPosition = new Vector3(0, backpos/asp, 2);
 				// Only the landscape branch moves the camera. It shifts it so the top tile keeps
-				// its offset under the new size.
-				gameObject.transform.position = new Vector3(0, gameObject.transform.position.y+4 - 4/asp, -10);
+				// its offset under the new size, from 4/oldasp (oldasp held to 1 in portrait) to
+				// 4/asp.
+				gameObject.transform.position = new Vector3(0, gameObject.transform.position.y+4/oldasp - 4/asp, -10);
 			}
 			offset = gameObject.GetComponent<Camera>().orthographicSize-1;
 		}

@@ -49,7 +49,7 @@ public class Drawer : MonoBehaviour {
     /// room for the sign rows. If there are no lines and no circles, the min and max fields keep
     /// their earlier values. rowsLen is how many signs fit across the figure width, at one sign per
     /// 2 * signspace. For example, a width of 7 gives 7 / 0.7 / 2 = 5. A figure narrower than 1.4
-    /// gives rowsLen 0, and the division on the next line then throws.
+    /// still gets one sign per row.
     /// </summary>
     private void getCord() {
         signNum = signs.Length;
@@ -77,7 +77,7 @@ public class Drawer : MonoBehaviour {
             maxy = Mathf.Max(maxy, circs[i].y + circs[i].r);
         }
         
-        rowsLen = Mathf.FloorToInt((maxx - minx) / signspace / 2f);
+        rowsLen = Mathf.Max(Mathf.FloorToInt((maxx - minx) / signspace / 2f), 1);
         // signNum / rowsLen is integer division, so its result is already truncated when CeilToInt
         // receives it. For example, 12 signs with rowsLen 5 give rowsNum 2.
         rowsNum = Mathf.CeilToInt(signNum / rowsLen);
@@ -224,8 +224,9 @@ public class Drawer : MonoBehaviour {
     /// <summary>
     /// Signs are laid out in rows of rowsLen below the figure, alternating right and left of mid.x.
     /// With an even rowsLen, k = 0, 1, 2, 3 gives offsets +0.7, -0.7, +2.1, -2.1. With an odd
-    /// rowsLen it gives 0, -1.4, +1.4, -2.8, so the first sign is centred. Row j sits 2 * signspace
-    /// * j below miny - signgap.
+    /// rowsLen it gives 0, -1.4, +1.4, -2.8, so the first sign is centred. A last, partial row is
+    /// laid out by its own count, signNum % rowsLen. Row j sits 2 * signspace * j below miny -
+    /// signgap.
     /// </summary>
     public void drawS(int i) {
         signs[i] = signs[i].copy();
@@ -253,7 +254,7 @@ public class Drawer : MonoBehaviour {
                     }
                 }
             } else {
-                if(rowsNum % signNum == 0) {
+                if(signNum % rowsLen % 2 == 0) {
                     if (k % 2 == 0) {
                         pos = new Vector3(mid.x + signspace * (k + 1), miny - signgap - signspace * j * 2f, 0f);
                     } else {

@@ -266,7 +266,7 @@ public class DrawerArc : MonoBehaviour
 		//draws random component
 		if (numundraw > 0)
 		{
-			int x = Mathf.FloorToInt(Random.value * numundraw);
+			int x = Mathf.Min(Mathf.FloorToInt(Random.value * numundraw), numundraw - 1);
 			int k = 0;
 			foreach (bool i in totdrew)
 			{
@@ -351,7 +351,8 @@ public class DrawerArc : MonoBehaviour
 		}
 		waiting[p] = true;
 		// Fades over 20 steps of 0.05s each (about one second), and alpha rises by 0.05 per step.
-		// If the component stops being done, waiting is cleared and the loop ends early.
+		// If the component stops being done, its fade is cleared, as is waiting, and the loop ends
+		// early.
 		while (fadep[p] < 20 && waiting[p])
 		{
 			if (p < lines.Length)
@@ -364,6 +365,7 @@ public class DrawerArc : MonoBehaviour
 					}
 					else
 					{
+						lines[p].inst.GetComponent<LineInst>().fade = new Color(0f, 0f, 0f, 0f);
 						waiting[p] = false;
 					}
 				}
@@ -376,6 +378,7 @@ public class DrawerArc : MonoBehaviour
 				}
 				else
 				{
+					circs[p - lines.Length].inst.GetComponent<LineInst>().fade = new Color(0f, 0f, 0f, 0f);
 					waiting[p] = false;
 				}
 			}
@@ -636,8 +639,8 @@ public class DrawerArc : MonoBehaviour
 		{
 			xp1 = (circs[i].r * circs[i].r - circs[j].r * circs[j].r - circs[i].x * circs[i].x + circs[j].x * circs[j].x) / (circs[j].x - circs[i].x) / 2;
 			xp2 = xp1;
-			yp1 = circs[i].y - Mathf.Sqrt(circs[i].r * circs[i].r - (circs[i].x - xp1) * (circs[i].x - xp1));
-			yp2 = circs[i].y + Mathf.Sqrt(circs[i].r * circs[i].r - (circs[i].x - xp1) * (circs[i].x - xp1));
+			yp1 = circs[i].y - Mathf.Sqrt(Mathf.Max(circs[i].r * circs[i].r - (circs[i].x - xp1) * (circs[i].x - xp1), 0));
+			yp2 = circs[i].y + Mathf.Sqrt(Mathf.Max(circs[i].r * circs[i].r - (circs[i].x - xp1) * (circs[i].x - xp1), 0));
 			GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
 			circs[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
@@ -651,8 +654,8 @@ public class DrawerArc : MonoBehaviour
 		{
 			yp1 = (circs[i].r * circs[i].r - circs[j].r * circs[j].r - circs[i].y * circs[i].y + circs[j].y * circs[j].y) / (circs[j].y - circs[i].y) / 2;
 			yp2 = yp1;
-			xp1 = circs[i].x - Mathf.Sqrt(circs[i].r * circs[i].r - (circs[i].y - yp1) * (circs[i].y - yp1));
-			xp2 = circs[i].x + Mathf.Sqrt(circs[i].r * circs[i].r - (circs[i].y - yp1) * (circs[i].y - yp1));
+			xp1 = circs[i].x - Mathf.Sqrt(Mathf.Max(circs[i].r * circs[i].r - (circs[i].y - yp1) * (circs[i].y - yp1), 0));
+			xp2 = circs[i].x + Mathf.Sqrt(Mathf.Max(circs[i].r * circs[i].r - (circs[i].y - yp1) * (circs[i].y - yp1), 0));
 			GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
 			circs[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
@@ -666,11 +669,12 @@ public class DrawerArc : MonoBehaviour
 		{
 			float d = Mathf.Sqrt((circs[i].x - circs[j].x) * (circs[i].x - circs[j].x) + (circs[i].y - circs[j].y) * (circs[i].y - circs[j].y));
 			// a is the distance from centre i to the chord midpoint along the centre line, and h
-			// is half the chord length. The two points are offset ±h along the perpendicular.
+			// is half the chord length. The two points are offset ±h along the perpendicular; near
+			// internal tangency, within err, h is 0 and both points meet at the touching point.
 			float a = (circs[i].r * circs[i].r - circs[j].r * circs[j].r + d * d) / (2 * d);
 			float xm = circs[i].x + a * (circs[j].x - circs[i].x) / d;
 			float ym = circs[i].y + a * (circs[j].y - circs[i].y) / d;
-			float h = Mathf.Sqrt(circs[i].r * circs[i].r - a * a);
+			float h = Mathf.Sqrt(Mathf.Max(circs[i].r * circs[i].r - a * a, 0));
 			xp1 = xm + h * (circs[j].y - circs[i].y) / d;
 			yp1 = ym - h * (circs[j].x - circs[i].x) / d;
 			xp2 = xm - h * (circs[j].y - circs[i].y) / d;

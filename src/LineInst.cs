@@ -79,7 +79,8 @@ public class LineInst : MonoBehaviour {
 
     /// <summary>
     /// Treats two nodes within nodeerr (0.1) on both x and y as one position and keeps the earlier;
-    /// null entries are removed as found.
+    /// null entries are removed as found, and the element that shifts into a removed place is
+    /// checked again.
     /// </summary>
     public void ConsolidateNodes() {
         int size = nodes.Count;
@@ -89,13 +90,17 @@ public class LineInst : MonoBehaviour {
                 if (nodes[j] == null) {
                     nodes.RemoveAt(j);
                     size--;
+                    j--;
                 } else if (nodes[i] == null) {
                     nodes.RemoveAt(i);
                     size--;
+                    i--;
+                    break;
                 } else if (Mathf.Abs(nodes[i].transform.position.x - nodes[j].transform.position.x) < nodeerr) {
                     if (Mathf.Abs(nodes[i].transform.position.y - nodes[j].transform.position.y) < nodeerr) {
                         nodes.RemoveAt(j);
                         size--;
+                        j--;
                     }
                 }
             }

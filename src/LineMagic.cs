@@ -13,8 +13,8 @@ public class LineMagic : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Random.value can reach 1, which would index one past the last sprite.
-		GetComponent<SpriteRenderer>().sprite = pics[Mathf.FloorToInt(Random.value * pics.Length)];
+		// Random.value can reach 1, so the index is held to the last sprite.
+		GetComponent<SpriteRenderer>().sprite = pics[Mathf.Min(Mathf.FloorToInt(Random.value * pics.Length), pics.Length - 1)];
 	}
 	
 	// Update is called once per frame

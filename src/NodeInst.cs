@@ -24,8 +24,9 @@ public class NodeInst : MonoBehaviour {
     }
 
     /// <summary>
-    /// Removes null and repeated line entries; stepping i back after removing index i rechecks the
-    /// element that shifted into its place.
+    /// Removes null and repeated line entries; stepping j back after removing index j, or i back
+    /// and starting its pass again after removing index i, rechecks the element that shifted into
+    /// its place.
     /// </summary>
     public void ConsolidateNodes() {
         int size = lines.Count;
@@ -35,13 +36,16 @@ public class NodeInst : MonoBehaviour {
                 if (lines[j] == null) {
                     lines.RemoveAt(j);
                     size--;
+                    j--;
                 } else if (lines[i] == null) {
                     lines.RemoveAt(i);
                     size--;
                     i--;
+                    break;
                 } else if (lines[i] == lines[j]) {
                     lines.RemoveAt(j);
                     size--;
+                    j--;
                 }
             }
         }

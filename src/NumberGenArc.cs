@@ -19,9 +19,10 @@ public class NumberGenArc : MonoBehaviour
         numOffsety *= sfactor;
         numspace *= sfactor;
         score = 0;
-        // The digit count is taken from score + 1, so a score of 0 still gets one digit.
-        nums = new GameObject[Mathf.FloorToInt(Mathf.Log10(score + 1)) + 1];
-        for (int i = 0; Mathf.Pow(10, i) <= score + 1; i++)
+        // The digit count is taken from score, held to at least 1, so a score of 0 still gets one
+        // digit.
+        nums = new GameObject[Mathf.FloorToInt(Mathf.Log10(Mathf.Max(score, 1))) + 1];
+        for (int i = 0; Mathf.Pow(10, i) <= Mathf.Max(score, 1); i++)
         {
             Vector3 glob = new Vector3(Camera.main.orthographicSize * Camera.main.aspect * (1 - numOffsetx / 5) - i * numspace * Camera.main.orthographicSize / 5, Camera.main.orthographicSize * (1 - numOffsety / 5), 6.0f);
             Quaternion rot = Quaternion.identity;
@@ -36,14 +37,14 @@ public class NumberGenArc : MonoBehaviour
     {
         score = drawer.GetComponent<DrawerArc>().score;
         // Rebuilds the digit objects only when more digits are needed. The array never shrinks.
-        if (Mathf.FloorToInt(Mathf.Log10(score + 1)) + 1 > nums.Length)
+        if (Mathf.FloorToInt(Mathf.Log10(Mathf.Max(score, 1))) + 1 > nums.Length)
         {
             for(int h = 0; h < nums.Length; h++)
             {
                 Destroy(nums[h]);
             }
-            nums = new GameObject[Mathf.FloorToInt(Mathf.Log10(score + 1)) + 1];
-            for (int i = 0; Mathf.Pow(10, i) <= score + 1; i++)
+            nums = new GameObject[Mathf.FloorToInt(Mathf.Log10(Mathf.Max(score, 1))) + 1];
+            for (int i = 0; Mathf.Pow(10, i) <= Mathf.Max(score, 1); i++)
             {
                 Vector3 glob = new Vector3(Camera.main.orthographicSize * Camera.main.aspect * (1 - numOffsetx / 5) - i * numspace * Camera.main.orthographicSize / 5, Camera.main.orthographicSize * (1 - numOffsety / 5), 6.0f);
                 Quaternion rot = Quaternion.identity;
@@ -55,9 +56,8 @@ public class NumberGenArc : MonoBehaviour
                 nums[i].transform.parent = cam.transform;
             }
         }
-        // The digit count is based on score + 1 but the values come from score. For example, a
-        // score of 9 shows two digits, 0 and 9.
-        for (int i = 0; Mathf.Pow(10, i) <= score + 1; i++)
+        // For example, a score of 9 shows one digit and 10 shows two.
+        for (int i = 0; Mathf.Pow(10, i) <= Mathf.Max(score, 1); i++)
         {
             int dig = Mathf.FloorToInt((score % Mathf.Pow(10, i + 1) / Mathf.Pow(10, i)));
             nums[i].GetComponent<SpriteRenderer>().sprite = numbers[dig];

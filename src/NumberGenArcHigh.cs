@@ -19,8 +19,8 @@ public class NumberGenArcHigh : MonoBehaviour
         numOffsetx *= sfactor;
         numOffsety *= sfactor;
         numspace *= sfactor;
-        nums = new GameObject[Mathf.FloorToInt(Mathf.Log10(score + 1)) + 1];
-        for (int i = 0; Mathf.Pow(10, i) <= score + 1; i++)
+        nums = new GameObject[Mathf.FloorToInt(Mathf.Log10(Mathf.Max(score, 1))) + 1];
+        for (int i = 0; Mathf.Pow(10, i) <= Mathf.Max(score, 1); i++)
         {
             // Sits one row below the current score display because of the doubled y offset.
             Vector3 glob = new Vector3(Camera.main.orthographicSize * Camera.main.aspect * (1 - numOffsetx / 5) - i * numspace * Camera.main.orthographicSize / 5, Camera.main.orthographicSize * (1 - 2*numOffsety / 5), 6.0f);
@@ -41,14 +41,14 @@ public class NumberGenArcHigh : MonoBehaviour
             score = newscore;
         }
         // Grows the digit array when the best gains a digit, in the same way as the score display.
-        if (Mathf.FloorToInt(Mathf.Log10(score + 1)) + 1 > nums.Length)
+        if (Mathf.FloorToInt(Mathf.Log10(Mathf.Max(score, 1))) + 1 > nums.Length)
         {
             for (int h = 0; h < nums.Length; h++)
             {
                 Destroy(nums[h]);
             }
-            nums = new GameObject[Mathf.FloorToInt(Mathf.Log10(score + 1)) + 1];
-            for (int i = 0; Mathf.Pow(10, i) <= score + 1; i++)
+            nums = new GameObject[Mathf.FloorToInt(Mathf.Log10(Mathf.Max(score, 1))) + 1];
+            for (int i = 0; Mathf.Pow(10, i) <= Mathf.Max(score, 1); i++)
             {
                 Vector3 glob = new Vector3(Camera.main.orthographicSize * Camera.main.aspect * (1 - numOffsetx / 5) - i * numspace * Camera.main.orthographicSize / 5, Camera.main.orthographicSize * (1 - 2*numOffsety / 5), 6.0f);
                 Quaternion rot = Quaternion.identity;
@@ -60,7 +60,7 @@ public class NumberGenArcHigh : MonoBehaviour
                 nums[i].transform.parent = cam.transform;
             }
         }
-        for (int i = 0; Mathf.Pow(10, i) <= score + 1; i++)
+        for (int i = 0; Mathf.Pow(10, i) <= Mathf.Max(score, 1); i++)
         {
             int dig = Mathf.FloorToInt((score % Mathf.Pow(10, i + 1) / Mathf.Pow(10, i)));
             nums[i].GetComponent<SpriteRenderer>().sprite = numbers[dig];

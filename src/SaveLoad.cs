@@ -56,13 +56,15 @@ using System.Runtime.Serialization.Formatters.Binary;
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Binder = new SaveBinder();
 				FileStream file = File.Open (Application.persistentDataPath + "/gamedata.sav", FileMode.Open);
-				// Only ArgumentException is caught; other deserialization errors, including those
-				// raised by the binder, propagate after the stream is closed.
+				// A corrupt file, or one holding a type the binder refuses, leaves the defaults in
+				// place, and the stream is closed either way.
 				try {
 					savedGame = (Gamestate)bf.Deserialize(file);
 				}
 				catch (System.ArgumentException){
 			
+				}
+				catch (SerializationException){
 				}
 				finally {
 					file.Close();
@@ -78,6 +80,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 				}
 				catch (System.ArgumentException){
 
+				}
+				catch (SerializationException){
 				}
 				finally {
 					file2.Close();
@@ -105,6 +109,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 					savedSignsArc = (SignConfigArc)bf.Deserialize(file);
 				}
 				catch (System.ArgumentException){
+				}
+				catch (SerializationException){
 				}
 				finally {
 					file.Close();

@@ -190,20 +190,20 @@ public class SignInst : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Releases every node this symbol holds, then claims the closest free one; a node must be
+	/// Releases every node this symbol holds, then claims the closest free one; a free node must be
 	/// under 98% of the current best distance to win, which stops flicker between near-equal nodes.
 	/// Needs at least one node in the list.
 	/// </summary>
 	void findNearest() {
 		int curid = 0;
-		float curdis = (nodes[0].transform.position - gameObject.transform.position).magnitude;
+		float curdis = Mathf.Infinity;
 		for (int i = 0; i < nodes.Count; i++) {
 			if (nodes[i].GetComponent<NodeInst>().sign == gameObject) {
 				nodes[i].GetComponent<NodeInst>().changeNode(null);
 				nodes[i].GetComponent<NodeInst>().ocupied = false;
 			}
 			if ((nodes[i].transform.position - gameObject.transform.position).magnitude < 0.98f * curdis) {
-				if (!nodes[curid].GetComponent<NodeInst>().ocupied) {
+				if (!nodes[i].GetComponent<NodeInst>().ocupied) {
 					curid = i;
 					curdis = (nodes[i].transform.position - gameObject.transform.position).magnitude;
 				}
@@ -251,7 +251,7 @@ public class SignInst : MonoBehaviour {
 			}
 			// Picking from one fewer slot and skipping past preRand yields any index except the
 			// previous one: with 3 colours and preRand 1, rand 0 stays 0 and rand 1 becomes 2.
-			int rand = Mathf.FloorToInt(Random.value * (colors.Length - 1));
+			int rand = Mathf.Min(Mathf.FloorToInt(Random.value * (colors.Length - 1)), colors.Length - 2);
 			if (rand >= preRand) {
 				rand++;
 			}

@@ -24,7 +24,7 @@ public class SpawnLineSigils : MonoBehaviour {
 		// puts one mark at the centre.
 		if (num % 2 == 0) {
 
-			for (int i = 1; i < num / 2; i++) {
+			for (int i = 1; i <= num / 2; i++) {
 				GameObject magis = (GameObject)Instantiate(magPrefab, gameObject.transform.position + (i - 0.5f) * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
 				magis.transform.SetParent(transform);
 				magis.GetComponent<LineMagic>().linkLine(gameObject);
@@ -41,7 +41,7 @@ public class SpawnLineSigils : MonoBehaviour {
 			magis.transform.SetParent(transform);
 			magis.GetComponent<LineMagic>().linkLine(gameObject);
 
-			for (int i = 1; i < (num - 1) / 2; i++) {
+			for (int i = 1; i <= (num - 1) / 2; i++) {
 				magis = (GameObject)Instantiate(magPrefab, gameObject.transform.position + i * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
 				magis.transform.SetParent(transform);
 				magis.GetComponent<LineMagic>().linkLine(gameObject);

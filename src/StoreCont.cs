@@ -8,7 +8,11 @@ public class StoreCont : MonoBehaviour {
 	public static StoreCont instance = null;
 	// Use this for initialization
 	void Awake () {
-		// A later instance replaces the reference but the earlier object is not destroyed.
+		// The first instance is kept; a copy that a reloaded scene brings in is destroyed.
+		if (instance != null && instance != this) {
+			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 	}

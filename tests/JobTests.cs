@@ -37,6 +37,7 @@ public class JobTests {
 		Assert.Equal("About", Host.Scene);
 		g.TapThrough("Back");
 		Assert.Equal("Menu", Host.Scene);
+		Assert.Single(g.All("StoreCont"));
 		int loads = g.Said.Count(s => s == "scene loaded: Menu");
 		Host.SetScreen(1920, 1080);
 		g.Frames(1);
@@ -146,11 +147,15 @@ public class JobTests {
 		Assert.Equal(-2, g.Find("Sign(Clone)", 1).transform.position.y, 2);
 	}
 
+	/// <summary>The nodes of a line that no other component holds.</summary>
+	internal static GameObject[] freeEnds(GameObject line) {
+		return line.GetComponent<LineInst>().nodes.Where(n => n != null && n.GetComponent<NodeInst>().lines.Where(x => x != null).Distinct().Count() == 1).ToArray();
+	}
+
 	/// <summary>Takes the tray's front sigil twice, onto the two ends of a drawn line that no other component holds.</summary>
 	internal static void clearALine(Game g) {
 		ArcadeSigilSpawner tray = g.Get<ArcadeSigilSpawner>("Tray");
-		GameObject[] ends = g.All("Line(Clone)").Select(l => l.GetComponent<LineInst>().nodes.Where(n => n != null && n.GetComponent<NodeInst>().lines.Where(x => x != null).Distinct().Count() == 1).ToArray())
-			.First(n => n.Length >= 2);
+		GameObject[] ends = g.All("Line(Clone)").Select(freeEnds).First(n => n.Length >= 2);
 		foreach (GameObject end in ends.Take(2)) {
 			tray.tempsign[0] = 0;
 			g.Touch(g.At("Tray"));

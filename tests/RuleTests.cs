@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -47,6 +46,80 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void NarrowFiguresAndNearlyInsideCirclesStillBuildTheirBoards() {
+		LevelData.packar[0].add(new Line[] { new Line(0, 0, 0, 4) }, new Circ[0], new Sign[] { new Sign(0, 0, pink, 1), new Sign(0, 0, pink, 1) });
+		ArcadeData.packar[0].add(new Line[0], new Circ[] { new Circ(0, 0, 2), new Circ(0.5f, 0.5f, 1.2f) }, new Sign[0]);
+		try {
+			Game g = puzzle(1, 6);
+			Assert.DoesNotContain(g.Said, s => s.Contains("Exception"));
+			Assert.Equal(new[] { -2f, -3.4f }, g.All("Sign(Clone)").Select(s => (float)System.Math.Round(s.transform.position.y, 2)));
+			g = new Game("Menu");
+			StoreCont.packSelected = 103;
+			SaveLoad.savedSignsArc.setState(103, new int[0], new float[0], new float[0], 0, 1, 0, new int[] { -1, -1, -1 }, new bool[] { true, true }, new bool[2], new int[2], 0);
+			g.Go("ArcadePlay");
+			Assert.NotEmpty(g.All("Node(Clone)"));
+			Assert.All(g.All("Node(Clone)"), n => Assert.False(float.IsNaN(n.transform.position.x) || float.IsNaN(n.transform.position.y)));
+		} finally {
+			LevelData.packar[0].levels.RemoveAt(6);
+			ArcadeData.packar[0].levels.RemoveAt(2);
+		}
+	}
+
+	[Fact]
+	public void ADraggedSigilKeepsItsFreeNodeWhenACloserOneIsHeld() {
+		Game g = new Game("Menu");
+		StoreCont.packSelected = 101;
+		bool[] drawn = new bool[8];
+		drawn[2] = drawn[5] = drawn[7] = true;
+		SaveLoad.savedSignsArc.setState(101, new int[0], new float[0], new float[0], 0, 1, 0, new int[] { -1, -1, -1 }, drawn, new bool[8], new int[8], 0);
+		g.Go("ArcadePlay");
+		ArcadeSigilSpawner tray = g.Get<ArcadeSigilSpawner>("Tray");
+		GameObject held = g.Node(3, 3), crossing = g.Node(Mathf.Sqrt(7), 3);
+		tray.tempsign[0] = 0;
+		g.Drag(g.At("Tray"), Host.ScreenPoint(new Vector3(2.4f, 3, 0)));
+		GameObject sigil = g.Find("Sign(Clone)");
+		g.Wait(1);
+		g.Drag(g.At(sigil), g.At(held));
+		tray.tempsign[0] = 1;
+		g.Drag(g.At("Tray"), g.At(crossing));
+		Assert.Same(g.Find("Sign(Clone)", 1), crossing.GetComponent<NodeInst>().sign);
+		g.Wait(1);
+		g.Drag(g.At(sigil), Host.ScreenPoint(new Vector3(2.8f, 3, 0)));
+		Assert.Same(sigil, held.GetComponent<NodeInst>().sign);
+		Assert.Equal(held.transform.position, sigil.transform.position);
+	}
+
+	[Fact]
+	public void AnArcadeComponentLeftBeforeItsFadeEndsIsShownUnfadedAndTheComboShrinksBack() {
+		Game g = Game.Open("ArcadePlay", 101);
+		g.Frames(10);
+		DrawerArc drawer = g.Get<DrawerArc>("DrawerArc");
+		int digits = g.All("Digit(Clone)").Count();
+		drawer.comboMult = 12;
+		drawer.comboTime = 5;
+		g.Frames(2);
+		Assert.Equal(digits + 1, g.All("Digit(Clone)").Count());
+		drawer.comboTime = 0;
+		g.Frames(2);
+		Assert.Equal(digits, g.All("Digit(Clone)").Count());
+		ArcadeSigilSpawner tray = g.Get<ArcadeSigilSpawner>("Tray");
+		GameObject line = g.All("Line(Clone)").First(l => JobTests.freeEnds(l).Length >= 2);
+		foreach (GameObject end in JobTests.freeEnds(line).Take(2)) {
+			tray.tempsign[0] = 0;
+			g.Touch(g.At("Tray"));
+			g.Touch(g.At(end));
+			g.Release();
+		}
+		g.Wait(0.4f);
+		Assert.True(line.GetComponent<LineInst>().fade.a > 0);
+		GameObject other = JobTests.freeEnds(g.All("Line(Clone)").First(l => l != line && JobTests.freeEnds(l).Length > 0))[0];
+		g.Drag(g.At(g.Find("Sign(Clone)", 0)), g.At(other));
+		g.Wait(0.5f);
+		Assert.Equal(0, line.GetComponent<LineInst>().fade.a);
+		Assert.Equal(0, drawer.score);
+	}
+
+	[Fact]
 	public void SpreadingFingersNeverMakesThePuzzleCameraLarger() {
 		Game g = puzzle(1, 0);
 		Camera cam = g.Get<Camera>("Main Camera");
@@ -83,14 +156,18 @@ public class RuleTests {
 	}
 
 	[Fact]
-	public void ASaveFileHoldingAForeignTypeIsRefused() {
+	public void ASaveFileHoldingAForeignTypeIsRefusedAndTheOtherFileStillLoads() {
 		new Game("Splash");
+		SaveLoad.savedSigns.setState(1, 2, new float[1], new float[1]);
+		SaveLoad.Save();
 		using (FileStream f = File.Create(Path.Combine(Host.DataPath, "gamedata.sav"))) {
 			new BinaryFormatter().Serialize(f, new List<string> { "not a save" });
 		}
+		SaveLoad.savedSigns = new SignConfig();
 		Gamestate before = SaveLoad.savedGame;
-		Assert.Throws<SerializationException>(() => SaveLoad.Load());
+		SaveLoad.Load();
 		Assert.Same(before, SaveLoad.savedGame);
+		Assert.True(SaveLoad.savedSigns.checkState(1, 2));
 		SaveLoad.Save();
 		Assert.True(new FileInfo(Path.Combine(Host.DataPath, "gamedata.sav")).Length > 0);
 	}

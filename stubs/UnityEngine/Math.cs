@@ -86,7 +86,9 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float Rad2Deg = 57.29578f;
+		public const float Infinity = float.PositiveInfinity;
 		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Min(params float[] values) {
 			float m = values[0];
 			foreach (float v in values) { m = Min(m, v); }

@@ -47,11 +47,11 @@ namespace Soomla.Store.Alc {
 			score = PlayerPrefs.GetInt("HS"+packNo);
 			//instantiate score
 			if(score>0) {
-				// Digit count taken from score+1; for 99 that gives 3 slots, matching the loop
+				// Digit count taken from score; for 99 that gives 2 slots, matching the loop
 				// below.
-				nums = new GameObject[(Mathf.FloorToInt(Mathf.Log10(score+1)))+1];
+				nums = new GameObject[(Mathf.FloorToInt(Mathf.Log10(score)))+1];
 				// Digit i is placed i spacings left of the rightmost, so units sit furthest right.
-				for (int i = 0; Mathf.Pow(10,i) <= score+1; i++) {
+				for (int i = 0; Mathf.Pow(10,i) <= score; i++) {
 					Vector3 tempos = new Vector3(this.transform.position.x+3.75f - i*numspace, this.transform.position.y-0.3f, -3);
 					Quaternion tempquat = Quaternion.identity;
 					nums[i] = (GameObject)Instantiate(numberPrefab, tempos, tempquat);
