@@ -47,21 +47,22 @@ public class RuleTests {
 
 	[Fact]
 	public void NarrowFiguresAndNearlyInsideCirclesStillBuildTheirBoards() {
+		int level = LevelData.packar[0].getlength(), field = ArcadeData.packar[0].getlength();
 		LevelData.packar[0].add(new Line[] { new Line(0, 0, 0, 4) }, new Circ[0], new Sign[] { new Sign(0, 0, pink, 1), new Sign(0, 0, pink, 1) });
 		ArcadeData.packar[0].add(new Line[0], new Circ[] { new Circ(0, 0, 2), new Circ(0.5f, 0.5f, 1.2f) }, new Sign[0]);
 		try {
-			Game g = puzzle(1, 6);
+			Game g = puzzle(1, level);
 			Assert.DoesNotContain(g.Said, s => s.Contains("Exception"));
 			Assert.Equal(new[] { -2f, -3.4f }, g.All("Sign(Clone)").Select(s => (float)System.Math.Round(s.transform.position.y, 2)));
 			g = new Game("Menu");
-			StoreCont.packSelected = 103;
-			SaveLoad.savedSignsArc.setState(103, new int[0], new float[0], new float[0], 0, 1, 0, new int[] { -1, -1, -1 }, new bool[] { true, true }, new bool[2], new int[2], 0);
+			StoreCont.packSelected = 101 + field;
+			SaveLoad.savedSignsArc.setState(101 + field, new int[0], new float[0], new float[0], 0, 1, 0, new int[] { -1, -1, -1 }, new bool[] { true, true }, new bool[2], new int[2], 0);
 			g.Go("ArcadePlay");
 			Assert.NotEmpty(g.All("Node(Clone)"));
 			Assert.All(g.All("Node(Clone)"), n => Assert.False(float.IsNaN(n.transform.position.x) || float.IsNaN(n.transform.position.y)));
 		} finally {
-			LevelData.packar[0].levels.RemoveAt(6);
-			ArcadeData.packar[0].levels.RemoveAt(2);
+			LevelData.packar[0].levels.RemoveAt(level);
+			ArcadeData.packar[0].levels.RemoveAt(field);
 		}
 	}
 
