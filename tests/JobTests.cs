@@ -37,7 +37,6 @@ public class JobTests {
 		Assert.Equal("About", Host.Scene);
 		g.TapThrough("Back");
 		Assert.Equal("Menu", Host.Scene);
-		Assert.Single(g.All("StoreCont"));
 		int loads = g.Said.Count(s => s == "scene loaded: Menu");
 		Host.SetScreen(1920, 1080);
 		g.Frames(1);

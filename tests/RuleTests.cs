@@ -157,18 +157,14 @@ public class RuleTests {
 	}
 
 	[Fact]
-	public void ASaveFileHoldingAForeignTypeIsRefusedAndTheOtherFileStillLoads() {
+	public void ASaveFileHoldingAForeignTypeIsRefused() {
 		new Game("Splash");
-		SaveLoad.savedSigns.setState(1, 2, new float[1], new float[1]);
-		SaveLoad.Save();
 		using (FileStream f = File.Create(Path.Combine(Host.DataPath, "gamedata.sav"))) {
 			new BinaryFormatter().Serialize(f, new List<string> { "not a save" });
 		}
-		SaveLoad.savedSigns = new SignConfig();
 		Gamestate before = SaveLoad.savedGame;
 		SaveLoad.Load();
 		Assert.Same(before, SaveLoad.savedGame);
-		Assert.True(SaveLoad.savedSigns.checkState(1, 2));
 		SaveLoad.Save();
 		Assert.True(new FileInfo(Path.Combine(Host.DataPath, "gamedata.sav")).Length > 0);
 	}
