@@ -151,16 +151,20 @@ public class JobTests {
 		return line.GetComponent<LineInst>().nodes.Where(n => n != null && n.GetComponent<NodeInst>().lines.Where(x => x != null).Distinct().Count() == 1).ToArray();
 	}
 
-	/// <summary>Takes the tray's front sigil twice, onto the two ends of a drawn line that no other component holds.</summary>
-	internal static void clearALine(Game g) {
+	/// <summary>Takes the tray's front sigil twice, onto two ends of the line that no other component holds.</summary>
+	internal static void takeOntoEnds(Game g, GameObject line) {
 		ArcadeSigilSpawner tray = g.Get<ArcadeSigilSpawner>("Tray");
-		GameObject[] ends = g.All("Line(Clone)").Select(freeEnds).First(n => n.Length >= 2);
-		foreach (GameObject end in ends.Take(2)) {
+		foreach (GameObject end in freeEnds(line).Take(2)) {
 			tray.tempsign[0] = 0;
 			g.Touch(g.At("Tray"));
 			g.Touch(g.At(end));
 			g.Release();
 		}
+	}
+
+	/// <summary>Lights the first drawn line with two free ends and waits out its fade.</summary>
+	internal static void clearALine(Game g) {
+		takeOntoEnds(g, g.All("Line(Clone)").First(l => freeEnds(l).Length >= 2));
 		g.Wait(1.6f);
 	}
 

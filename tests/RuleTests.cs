@@ -103,14 +103,8 @@ public class RuleTests {
 		drawer.comboTime = 0;
 		g.Frames(2);
 		Assert.Equal(digits, g.All("Digit(Clone)").Count());
-		ArcadeSigilSpawner tray = g.Get<ArcadeSigilSpawner>("Tray");
 		GameObject line = g.All("Line(Clone)").First(l => JobTests.freeEnds(l).Length >= 2);
-		foreach (GameObject end in JobTests.freeEnds(line).Take(2)) {
-			tray.tempsign[0] = 0;
-			g.Touch(g.At("Tray"));
-			g.Touch(g.At(end));
-			g.Release();
-		}
+		JobTests.takeOntoEnds(g, line);
 		g.Wait(0.4f);
 		Assert.True(line.GetComponent<LineInst>().fade.a > 0);
 		GameObject other = JobTests.freeEnds(g.All("Line(Clone)").First(l => l != line && JobTests.freeEnds(l).Length > 0))[0];
