@@ -174,7 +174,7 @@ public class ArcSignInst : MonoBehaviour {
                     {
                         if(dragging)
                         {
-                            GameObject pulse = Instantiate(pulsePrefab, nodepos, Quaternion.identity) as GameObject;
+                            GameObject pulse = Instantiate(pulsePrefab, nodepos, Quaternion.identity);
                             pulse.GetComponent<SpriteRenderer>().color = colors[0];
                         }
                     }
@@ -257,7 +257,7 @@ public class ArcSignInst : MonoBehaviour {
                 {
                     if (dragging)
                     {
-                        GameObject pulse = Instantiate(pulsePrefab, nodepos, Quaternion.identity) as GameObject;
+                        GameObject pulse = Instantiate(pulsePrefab, nodepos, Quaternion.identity);
                         pulse.GetComponent<SpriteRenderer>().color = colors[0];
                     }
                 }
@@ -291,7 +291,7 @@ public class ArcSignInst : MonoBehaviour {
         {
             if (colors.Length == 1)
             {
-                GameObject pic = (GameObject)Instantiate(sigpicPrefab);
+                GameObject pic = Instantiate(sigpicPrefab);
                 // sigs values are 1-based indices into sigSprite.
                 pic.GetComponent<SignPic>().setPic(colors[0], sigSprite[sigs[0] - 1]);
                 gameObject.GetComponent<SpriteRenderer>().color = colors[0];
@@ -311,7 +311,7 @@ public class ArcSignInst : MonoBehaviour {
                     rand++;
                 }
                 preRand = rand;
-                GameObject pic = (GameObject)Instantiate(sigpicPrefab);
+                GameObject pic = Instantiate(sigpicPrefab);
                 pic.GetComponent<SignPic>().setPic(colors[rand], sigSprite[sigs[rand] - 1]);
                 gameObject.GetComponent<SpriteRenderer>().color = colors[rand];
                 pic.transform.position = gameObject.transform.position;

@@ -227,7 +227,7 @@ public class CamMove : MonoBehaviour {
 	}
 
 	public void setSpan(Vector2 spanp){//sets a new size extendings on the actual span including needed span
-		asp = (float)Screen.width/(float)Screen.height;
+		asp = (float)Screen.width/Screen.height;
 		// Whichever axis is tighter for the screen's aspect sets the fit size, with a 5% margin.
 		// Span 20x10 on aspect 0.5 gives 20/2*1.05/0.5 = 21.
 		if (asp < spanp.x / spanp.y) {
@@ -245,7 +245,7 @@ public class CamMove : MonoBehaviour {
 	}
 
 	public void setPreSpan(Vector2 spanp){//sets a new size extendings only on the needed span
-		asp = (float)Screen.width/(float)Screen.height;
+		asp = (float)Screen.width/Screen.height;
 		if (asp < spanp.x / spanp.y) {
 			lerpSizePreEnd = spanp.x/2*1.05f/asp;
 		} else {
@@ -255,7 +255,7 @@ public class CamMove : MonoBehaviour {
 	}
 
 	public void setSpanSilent(Vector2 spanp){//changes a set in freeze, extends the actual span including the needed span
-		asp = (float)Screen.width/(float)Screen.height;
+		asp = (float)Screen.width/Screen.height;
 		if (asp < spanp.x / spanp.y) {
 			lerpSizeEnd = spanp.x / 2 * 1.05f / asp;
 		} else {
@@ -268,7 +268,7 @@ public class CamMove : MonoBehaviour {
 	}
 
 	public void setStart(){//starts the default zoom
-		asp = (float)Screen.width/(float)Screen.height;
+		asp = (float)Screen.width/Screen.height;
 		// The default start view uses a 15% margin rather than 5%.
 		if (asp < span.x/span.y) {
 			gameObject.GetComponent<Camera> ().orthographicSize = span.x/2*1.15f/asp;
@@ -278,7 +278,7 @@ public class CamMove : MonoBehaviour {
 	}
 
 	public void changeCam(){//changes between vertical and horizontal mode
-		asp = (float)Screen.width/(float)Screen.height;
+		asp = (float)Screen.width/Screen.height;
 		if (asp < 1f) {
 			// Both branches divide the current size by the aspect.
 			gameObject.GetComponent<Camera> ().orthographicSize = gameObject.GetComponent<Camera> ().orthographicSize/asp;

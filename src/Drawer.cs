@@ -83,7 +83,7 @@ public class Drawer : MonoBehaviour {
         rowsNum = Mathf.CeilToInt(signNum / rowsLen);
         // Height reserved under the figure for the signs. With rowsNum 2 this is 2 + 0.7 * 2.5 * 2
         // = 5.5.
-        float extra = signgap + signspace * ((float)rowsNum + 0.5f) * 2f;
+        float extra = signgap + signspace * (rowsNum + 0.5f) * 2f;
         // mid and span cover the figure plus the sign area, while premid and prespan cover the
         // figure alone. The camera receives both pairs.
         mid = new Vector2(
@@ -231,7 +231,7 @@ public class Drawer : MonoBehaviour {
     public void drawS(int i) {
         signs[i] = signs[i].copy();
         Vector3 pos;
-        int j = Mathf.FloorToInt((float)i / (float)rowsLen);
+        int j = Mathf.FloorToInt((float)i / rowsLen);
         if (loadsave) {
             // Saved positions are matched to signs by index, so the saved arrays need at least
             // signs.Length entries.
@@ -271,16 +271,16 @@ public class Drawer : MonoBehaviour {
             }
         }
         Quaternion rot = Quaternion.identity;
-        signs[i].SetObj((GameObject)Instantiate(signPrefab, pos, rot));
+        signs[i].SetObj(Instantiate(signPrefab, pos, rot));
         signs[i].inst.GetComponent<SignInst>().changeSign(signs[i].color, signs[i].sig);
     }
 
     // For line instances
     public void drawLN(int i) {
-        GameObject t = (GameObject)Instantiate(nodePrefab, new Vector3(lines[i].x1, lines[i].y1, 0f), Quaternion.identity);
+        GameObject t = Instantiate(nodePrefab, new Vector3(lines[i].x1, lines[i].y1, 0f), Quaternion.identity);
         lines[i].inst.GetComponent<LineInst>().linkNode(t);
         nodes.Add(t);
-        t = (GameObject)Instantiate(nodePrefab, new Vector3(lines[i].x2, lines[i].y2, 0f), Quaternion.identity);
+        t = Instantiate(nodePrefab, new Vector3(lines[i].x2, lines[i].y2, 0f), Quaternion.identity);
         lines[i].inst.GetComponent<LineInst>().linkNode(t);
         nodes.Add(t);
     }
@@ -324,7 +324,7 @@ public class Drawer : MonoBehaviour {
             && x > minx_i - err && x > minx_j - err
             && x < maxx_i + err && x < maxx_j + err) {
             // We have an intersection
-            GameObject t = (GameObject)Instantiate(nodePrefab, new Vector3(x, y, 0f), Quaternion.identity);
+            GameObject t = Instantiate(nodePrefab, new Vector3(x, y, 0f), Quaternion.identity);
             lines[j].inst.GetComponent<LineInst>().linkNode(t);
             lines[i].inst.GetComponent<LineInst>().linkNode(t);
             nodes.Add(t);
@@ -366,7 +366,7 @@ public class Drawer : MonoBehaviour {
         float maxx_L = Mathf.Max(lines[iL].x1, lines[iL].x2);
         // This range check also takes y1 <= y2 for the line.
         if (y1 > lines[iL].y1 - err && y1 < lines[iL].y2 + err && x1 > minx_L - err && x1 < maxx_L + err) {
-            GameObject t = (GameObject)Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
+            GameObject t = Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
             lines[iL].inst.GetComponent<LineInst>().linkNode(t);
             circs[iC].inst.GetComponent<LineInst>().linkNode(t);
             nodes.Add(t);
@@ -375,7 +375,7 @@ public class Drawer : MonoBehaviour {
         // node.
         if (!Mathf.Approximately(x1, x2) || !Mathf.Approximately(y1, y2)) {
             if (y2 > lines[iL].y1 - err && y2 < lines[iL].y2 + err && x2 > minx_L - err && x2 < maxx_L + err) {
-                GameObject t = (GameObject)Instantiate(nodePrefab, new Vector3(x2, y2, 0f), Quaternion.identity);
+                GameObject t = Instantiate(nodePrefab, new Vector3(x2, y2, 0f), Quaternion.identity);
                 lines[iL].inst.GetComponent<LineInst>().linkNode(t);
                 circs[iC].inst.GetComponent<LineInst>().linkNode(t);
                 nodes.Add(t);
@@ -397,7 +397,7 @@ public class Drawer : MonoBehaviour {
                 // Single touching point
                 x1 = (circs[j].r * circs[i].x + circs[i].r * circs[j].x) / (circs[i].r + circs[j].r);
                 y1 = (circs[j].r * circs[i].y + circs[i].r * circs[j].y) / (circs[i].r + circs[j].r);
-                GameObject t = (GameObject)Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
+                GameObject t = Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
                 circs[i].inst.GetComponent<LineInst>().linkNode(t);
                 circs[j].inst.GetComponent<LineInst>().linkNode(t);
                 nodes.Add(t);
@@ -406,7 +406,7 @@ public class Drawer : MonoBehaviour {
                 // Single touching point
                 x1 = circs[i].x - ((circs[i].x - circs[j].x) / (circs[i].r - circs[j].r)) * circs[i].r;
                 y1 = circs[i].y - ((circs[i].y - circs[j].y) / (circs[i].r - circs[j].r)) * circs[i].r;
-                GameObject t = (GameObject)Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
+                GameObject t = Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
                 circs[i].inst.GetComponent<LineInst>().linkNode(t);
                 circs[j].inst.GetComponent<LineInst>().linkNode(t);
                 nodes.Add(t);
@@ -417,11 +417,11 @@ public class Drawer : MonoBehaviour {
                 x2 = x1;
                 y1 = circs[i].y - Mathf.Sqrt(circs[i].r * circs[i].r - (circs[i].x - x1) * (circs[i].x - x1));
                 y2 = circs[i].y + Mathf.Sqrt(circs[i].r * circs[i].r - (circs[i].x - x1) * (circs[i].x - x1));
-                GameObject t = (GameObject)Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
+                GameObject t = Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
                 circs[i].inst.GetComponent<LineInst>().linkNode(t);
                 circs[j].inst.GetComponent<LineInst>().linkNode(t);
                 nodes.Add(t);
-                t = (GameObject)Instantiate(nodePrefab, new Vector3(x2, y2, 0f), Quaternion.identity);
+                t = Instantiate(nodePrefab, new Vector3(x2, y2, 0f), Quaternion.identity);
                 circs[i].inst.GetComponent<LineInst>().linkNode(t);
                 circs[j].inst.GetComponent<LineInst>().linkNode(t);
                 nodes.Add(t);
@@ -432,11 +432,11 @@ public class Drawer : MonoBehaviour {
                 y2 = y1;
                 x1 = circs[i].x - Mathf.Sqrt(circs[i].r * circs[i].r - (circs[i].y - y1) * (circs[i].y - y1));
                 x2 = circs[i].x + Mathf.Sqrt(circs[i].r * circs[i].r - (circs[i].y - y1) * (circs[i].y - y1));
-                GameObject t = (GameObject)Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
+                GameObject t = Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
                 circs[i].inst.GetComponent<LineInst>().linkNode(t);
                 circs[j].inst.GetComponent<LineInst>().linkNode(t);
                 nodes.Add(t);
-                t = (GameObject)Instantiate(nodePrefab, new Vector3(x2, y2, 0f), Quaternion.identity);
+                t = Instantiate(nodePrefab, new Vector3(x2, y2, 0f), Quaternion.identity);
                 circs[i].inst.GetComponent<LineInst>().linkNode(t);
                 circs[j].inst.GetComponent<LineInst>().linkNode(t);
                 nodes.Add(t);
@@ -453,11 +453,11 @@ public class Drawer : MonoBehaviour {
                 y1 = h2 - k * (circs[j].x - circs[i].x) / d;
                 x2 = h1 - k * (circs[j].y - circs[i].y) / d;
                 y2 = h2 + k * (circs[j].x - circs[i].x) / d;
-                GameObject t = (GameObject)Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
+                GameObject t = Instantiate(nodePrefab, new Vector3(x1, y1, 0f), Quaternion.identity);
                 circs[i].inst.GetComponent<LineInst>().linkNode(t);
                 circs[j].inst.GetComponent<LineInst>().linkNode(t);
                 nodes.Add(t);
-                t = (GameObject)Instantiate(nodePrefab, new Vector3(x2, y2, 0f), Quaternion.identity);
+                t = Instantiate(nodePrefab, new Vector3(x2, y2, 0f), Quaternion.identity);
                 circs[i].inst.GetComponent<LineInst>().linkNode(t);
                 circs[j].inst.GetComponent<LineInst>().linkNode(t);
                 nodes.Add(t);
@@ -548,11 +548,11 @@ public class Drawer : MonoBehaviour {
             cam.GetComponent<CamMove>().setFreeze();
             // Three flashes of slightly different sizes are centred on the figure alone, not on
             // the sign area.
-            GameObject t = (GameObject)Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5f), Quaternion.identity);
+            GameObject t = Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5f), Quaternion.identity);
             t.transform.localScale = new Vector3(spanf / 4f, spanf / 4f, 1f);
-            t = (GameObject)Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5f), Quaternion.identity);
+            t = Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5f), Quaternion.identity);
             t.transform.localScale = new Vector3(spanf / 5f, spanf / 5f, 1f);
-            t = (GameObject)Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5f), Quaternion.identity);
+            t = Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5f), Quaternion.identity);
             t.transform.localScale = new Vector3(spanf / 4.1f, spanf / 4.1f, 1f);
             foreach (Sign s in signs) {
                 s.inst.GetComponent<SignInst>().freeze = true;

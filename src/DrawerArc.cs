@@ -456,7 +456,7 @@ public class DrawerArc : MonoBehaviour
 		}
 		Vector3 midpoint = new Vector3(circs[i].x, circs[i].y, 1);
 		Quaternion angle = Quaternion.identity;
-		GameObject tempCircObj = (GameObject)Instantiate(circPrefab[k], midpoint, angle);
+		GameObject tempCircObj = Instantiate(circPrefab[k], midpoint, angle);
 		tempCircObj.transform.localScale = new Vector3((circs[i].r) / (circSize[k].x - circcrop[k]), (circs[i].r) / (circSize[k].x - circcrop[k]), 1f);
 		circs[i].inst = tempCircObj;
 	}
@@ -469,7 +469,7 @@ public class DrawerArc : MonoBehaviour
 		// Atan of the slope gives the line angle in degrees (57.29578 = 180/π). Atan is enough
 		// because a segment looks the same when turned by 180°.
 		Quaternion angle = Quaternion.Euler(new Vector3(0, 0, 57.29578f * Mathf.Atan((lines[i].y1 - lines[i].y2) / (lines[i].x1 - lines[i].x2))));
-		GameObject tempLineObj = (GameObject)Instantiate(linePrefab, midpoint, angle);
+		GameObject tempLineObj = Instantiate(linePrefab, midpoint, angle);
 		tempLineObj.transform.localScale = new Vector3((length / lineSize.x), 1, 1);
 		lines[i].inst = tempLineObj;
 	}
@@ -477,10 +477,10 @@ public class DrawerArc : MonoBehaviour
 	//draws the end nodes of a line
 	public void drawLN(int i)
 	{
-		GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(lines[i].x1, lines[i].y1, 0), Quaternion.identity);
+		GameObject tempNodeObj = Instantiate(nodePrefab, new Vector3(lines[i].x1, lines[i].y1, 0), Quaternion.identity);
 		lines[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 		nodes.Add(tempNodeObj);
-		tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(lines[i].x2, lines[i].y2, 0), Quaternion.identity);
+		tempNodeObj = Instantiate(nodePrefab, new Vector3(lines[i].x2, lines[i].y2, 0), Quaternion.identity);
 		lines[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 		nodes.Add(tempNodeObj);
 	}
@@ -535,7 +535,7 @@ public class DrawerArc : MonoBehaviour
 		// data. The x bounds use min and max, so they work for either order.
 		if (yp > lines[i].y1 - err && yp > lines[j].y1 - err && yp < lines[i].y2 + err && yp < lines[j].y2 + err && xp > minx - err && xp > minxc - err && xp < maxx + err && xp < maxxc + err)
 		{
-			GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp, yp, 0), Quaternion.identity);
+			GameObject tempNodeObj = Instantiate(nodePrefab, new Vector3(xp, yp, 0), Quaternion.identity);
 			lines[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			lines[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			nodes.Add(tempNodeObj);
@@ -590,7 +590,7 @@ public class DrawerArc : MonoBehaviour
 		maxx = Mathf.Max(lines[iL].x1, lines[iL].x2);
 		if (yp1 > lines[iL].y1 - err && yp1 < lines[iL].y2 + err && xp1 > minx - err && xp1 < maxx + err)
 		{
-			GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
+			GameObject tempNodeObj = Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
 			lines[iL].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[iC].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			nodes.Add(tempNodeObj);
@@ -602,7 +602,7 @@ public class DrawerArc : MonoBehaviour
 		{
 			if (yp2 > lines[iL].y1 - err && yp2 < lines[iL].y2 + err && xp2 > minx - err && xp2 < maxx + err)
 			{
-				GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp2, yp2, 0), Quaternion.identity);
+				GameObject tempNodeObj = Instantiate(nodePrefab, new Vector3(xp2, yp2, 0), Quaternion.identity);
 				lines[iL].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 				circs[iC].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 				nodes.Add(tempNodeObj);
@@ -630,7 +630,7 @@ public class DrawerArc : MonoBehaviour
 			xp1 = (circs[j].r * circs[i].x + circs[i].r * circs[j].x) / (circs[i].r + circs[j].r);
 			yp1 = (circs[j].r * circs[i].y + circs[i].r * circs[j].y) / (circs[i].r + circs[j].r);
 
-			GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
+			GameObject tempNodeObj = Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
 			circs[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			nodes.Add(tempNodeObj);
@@ -641,11 +641,11 @@ public class DrawerArc : MonoBehaviour
 			xp2 = xp1;
 			yp1 = circs[i].y - Mathf.Sqrt(Mathf.Max(circs[i].r * circs[i].r - (circs[i].x - xp1) * (circs[i].x - xp1), 0));
 			yp2 = circs[i].y + Mathf.Sqrt(Mathf.Max(circs[i].r * circs[i].r - (circs[i].x - xp1) * (circs[i].x - xp1), 0));
-			GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
+			GameObject tempNodeObj = Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
 			circs[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			nodes.Add(tempNodeObj);
-			tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp2, yp2, 0), Quaternion.identity);
+			tempNodeObj = Instantiate(nodePrefab, new Vector3(xp2, yp2, 0), Quaternion.identity);
 			circs[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			nodes.Add(tempNodeObj);
@@ -656,11 +656,11 @@ public class DrawerArc : MonoBehaviour
 			yp2 = yp1;
 			xp1 = circs[i].x - Mathf.Sqrt(Mathf.Max(circs[i].r * circs[i].r - (circs[i].y - yp1) * (circs[i].y - yp1), 0));
 			xp2 = circs[i].x + Mathf.Sqrt(Mathf.Max(circs[i].r * circs[i].r - (circs[i].y - yp1) * (circs[i].y - yp1), 0));
-			GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
+			GameObject tempNodeObj = Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
 			circs[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			nodes.Add(tempNodeObj);
-			tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp2, yp2, 0), Quaternion.identity);
+			tempNodeObj = Instantiate(nodePrefab, new Vector3(xp2, yp2, 0), Quaternion.identity);
 			circs[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			nodes.Add(tempNodeObj);
@@ -679,11 +679,11 @@ public class DrawerArc : MonoBehaviour
 			yp1 = ym - h * (circs[j].x - circs[i].x) / d;
 			xp2 = xm - h * (circs[j].y - circs[i].y) / d;
 			yp2 = ym + h * (circs[j].x - circs[i].x) / d;
-			GameObject tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
+			GameObject tempNodeObj = Instantiate(nodePrefab, new Vector3(xp1, yp1, 0), Quaternion.identity);
 			circs[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			nodes.Add(tempNodeObj);
-			tempNodeObj = (GameObject)Instantiate(nodePrefab, new Vector3(xp2, yp2, 0), Quaternion.identity);
+			tempNodeObj = Instantiate(nodePrefab, new Vector3(xp2, yp2, 0), Quaternion.identity);
 			circs[i].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			circs[j].inst.GetComponent<LineInst>().linkNode(tempNodeObj);
 			nodes.Add(tempNodeObj);
@@ -854,11 +854,11 @@ public class DrawerArc : MonoBehaviour
 		playing = false;
 		cam.GetComponent<CamMove>().setFreeze();
 		StartCoroutine(fadeDelay());
-		GameObject tempCircObj = (GameObject)Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5), Quaternion.identity);
+		GameObject tempCircObj = Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5), Quaternion.identity);
 		tempCircObj.transform.localScale = new Vector3(spanf / 4, spanf / 4, 1f);
-		tempCircObj = (GameObject)Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5), Quaternion.identity);
+		tempCircObj = Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5), Quaternion.identity);
 		tempCircObj.transform.localScale = new Vector3(spanf / 5f, spanf / 5f, 1f);
-		tempCircObj = (GameObject)Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5), Quaternion.identity);
+		tempCircObj = Instantiate(flashPrefab, new Vector3(premid.x, premid.y, 5), Quaternion.identity);
 		tempCircObj.transform.localScale = new Vector3(spanf / 4.1f, spanf / 4.1f, 1f);
 	}
 	IEnumerator fadeDelay()
@@ -907,7 +907,7 @@ public class DrawerArc : MonoBehaviour
 			Sign tempsignObj = new Sign(0, 0, col[t - 1], t);
 			Vector3 midpoint = new Vector3(x, y, -2);
 			Quaternion angle = Quaternion.identity;
-			tempsignObj.SetObj((GameObject)Instantiate(signPrefab,
+			tempsignObj.SetObj(Instantiate(signPrefab,
 			  midpoint, angle));
 			tempsignObj.inst.GetComponent<ArcSignInst>().spawner = spawner;
 			tempsignObj.inst.GetComponent<ArcSignInst>().changeSign(tempsignObj.color, tempsignObj.sig);

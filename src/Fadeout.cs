@@ -40,7 +40,7 @@ public class Fadeout : MonoBehaviour {
             Color col = rend.color;
             // Alpha changes by startcond/fadeTime per second. With startcond -1 and fadeTime 1 it
             // goes from 0 to 1 in one second.
-            rend.color = new Color(0f, 0f, 0f, (col.a - (float)startcond*Time.deltaTime / fadeTime));
+            rend.color = new Color(0f, 0f, 0f, (col.a - startcond*Time.deltaTime / fadeTime));
             if(startcond <0)
             {
                 if (rend.color.a >= 1)

@@ -108,7 +108,7 @@ public class GenTilePic : MonoBehaviour
         {
             Vector3 numPos = new Vector3(tileMid.x + (0.5f - numOffset - i * numspace) * squareSize, tileMid.y + (0.5f - numOffset) * squareSize, -1f);
             Quaternion numQuat = Quaternion.identity;
-            GameObject newnum = (GameObject)Instantiate(numberPrefab, numPos, numQuat);
+            GameObject newnum = Instantiate(numberPrefab, numPos, numQuat);
             newnum.transform.localScale = new Vector3(squareScale * 4, squareScale * 4, 1);
             // Takes digit i. For 12 with i = 1: 12 % 100 / 10 = 1.2, which floors to 1.
             int dig = Mathf.FloorToInt((level + 1) % Mathf.Pow(10, i + 1) / Mathf.Pow(10, i));
@@ -122,7 +122,7 @@ public class GenTilePic : MonoBehaviour
         Vector3 pos = new Vector3((circs[i].x - mid.x) / span + tileMid.x, (circs[i].y - mid.y) / span + tileMid.y, 1f);
         Quaternion quat = Quaternion.identity;
 
-        GameObject newobj = (GameObject)Instantiate(circPrefab, pos, quat);
+        GameObject newobj = Instantiate(circPrefab, pos, quat);
         // Removing circcrop from the sprite's half-width makes up for padding around the circle
         // art.
         newobj.transform.localScale = new Vector3((circs[i].r) / (circSize.x - circcrop) / span, (circs[i].r) / (circSize.x - circcrop) / span, 1f);
@@ -144,7 +144,7 @@ public class GenTilePic : MonoBehaviour
         // same end to end. A vertical line divides by zero and gives ±90°.
         Quaternion quat = Quaternion.Euler(new Vector3(0, 0, Mathf.Rad2Deg * (Mathf.Atan((lines[i].y1 - lines[i].y2) / (lines[i].x1 - lines[i].x2)))));
 
-        GameObject newobj = (GameObject)Instantiate(linePrefab, pos, quat);
+        GameObject newobj = Instantiate(linePrefab, pos, quat);
 
 
         // The sprite is stretched along x to the line length in tile units.

@@ -38,7 +38,7 @@ public class Inp : MonoBehaviour
                 {
                     // Uses the main camera to convert touches, so this is only correct for objects
                     // seen through that camera.
-                    if (objCollider.OverlapPoint(Camera.main.ScreenToWorldPoint((Vector3)touch.position)))
+                    if (objCollider.OverlapPoint(Camera.main.ScreenToWorldPoint(touch.position)))
                     {
                         return true;
                     }
@@ -67,7 +67,7 @@ public class Inp : MonoBehaviour
                 foreach (Touch touch in Input.touches)
                 {
                     if (touch.phase == TouchPhase.Began)
-                        if (objCollider.OverlapPoint(Camera.main.ScreenToWorldPoint((Vector3)touch.position)))
+                        if (objCollider.OverlapPoint(Camera.main.ScreenToWorldPoint(touch.position)))
                         {
                             return true;
                         }
@@ -96,7 +96,7 @@ public class Inp : MonoBehaviour
                 foreach (Touch touch in Input.touches)
                 {
                     if (touch.phase == TouchPhase.Ended)
-                        if (objCollider.OverlapPoint(Camera.main.ScreenToWorldPoint((Vector3)touch.position)))
+                        if (objCollider.OverlapPoint(Camera.main.ScreenToWorldPoint(touch.position)))
                         {
                             return true;
                         }

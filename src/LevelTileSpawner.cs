@@ -82,7 +82,7 @@ public class LevelTileSpawner : MonoBehaviour
                     {
                         // Each page is offset by one screen width, which is
                         // 2·aspect·orthographicSize.
-                        levels[count] = (GameObject)Instantiate(llprefab, new Vector3(spritesize * (i + 0.5f) + k * asp * screensize * 2, spritesize * (j - 0.5f), 0), Quaternion.identity);
+                        levels[count] = Instantiate(llprefab, new Vector3(spritesize * (i + 0.5f) + k * asp * screensize * 2, spritesize * (j - 0.5f), 0), Quaternion.identity);
                         levels[count].transform.localScale = new Vector3(squarescale, squarescale, squarescale);
                         levels[count].GetComponent<LevelTileSelect>().fade = this.fade;
                         levels[count].GetComponent<LevelTileSelect>().cam = this.cameraobj;

@@ -159,7 +159,7 @@ public class SignInst : MonoBehaviour {
 					if (dragging) {
 						// A pulse marks placement only while the player is dragging, not when a
 						// node is entered some other way.
-						GameObject temp = (GameObject)Instantiate(pulsePrefab, nodepos, Quaternion.identity);
+						GameObject temp = Instantiate(pulsePrefab, nodepos, Quaternion.identity);
 						temp.GetComponent<SpriteRenderer>().color = colors[0];
 					}
 					curnode = other.gameObject;
@@ -216,7 +216,7 @@ public class SignInst : MonoBehaviour {
 			// A pulse plays only when the claimed node differs from the previous one.
 			if (curnode != nodes[curid] ) {
 				if (dragging) {
-					GameObject temp = (GameObject)Instantiate(pulsePrefab, nodepos, Quaternion.identity);
+					GameObject temp = Instantiate(pulsePrefab, nodepos, Quaternion.identity);
 					temp.GetComponent<SpriteRenderer>().color = colors[0];
 				}
 				curnode = nodes[curid];

@@ -25,11 +25,11 @@ public class SpawnLineSigils : MonoBehaviour {
 		if (num % 2 == 0) {
 
 			for (int i = 1; i <= num / 2; i++) {
-				GameObject magis = (GameObject)Instantiate(magPrefab, gameObject.transform.position + (i - 0.5f) * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
+				GameObject magis = Instantiate(magPrefab, gameObject.transform.position + (i - 0.5f) * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
 				magis.transform.SetParent(transform);
 				magis.GetComponent<LineMagic>().linkLine(gameObject);
 
-				magis = (GameObject)Instantiate(magPrefab, gameObject.transform.position - (i - 0.5f) * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
+				magis = Instantiate(magPrefab, gameObject.transform.position - (i - 0.5f) * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
 				magis.transform.SetParent(transform);
 				magis.GetComponent<LineMagic>().linkLine(gameObject);
 
@@ -37,16 +37,16 @@ public class SpawnLineSigils : MonoBehaviour {
 
 		} else {
 
-			GameObject magis = (GameObject)Instantiate(magPrefab, gameObject.transform.position, gameObject.transform.rotation);
+			GameObject magis = Instantiate(magPrefab, gameObject.transform.position, gameObject.transform.rotation);
 			magis.transform.SetParent(transform);
 			magis.GetComponent<LineMagic>().linkLine(gameObject);
 
 			for (int i = 1; i <= (num - 1) / 2; i++) {
-				magis = (GameObject)Instantiate(magPrefab, gameObject.transform.position + i * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
+				magis = Instantiate(magPrefab, gameObject.transform.position + i * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
 				magis.transform.SetParent(transform);
 				magis.GetComponent<LineMagic>().linkLine(gameObject);
 
-				magis = (GameObject)Instantiate(magPrefab, gameObject.transform.position - i * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
+				magis = Instantiate(magPrefab, gameObject.transform.position - i * (gameObject.transform.rotation * new Vector3(spacing / 100, 0, 0)), gameObject.transform.rotation);
 				magis.transform.SetParent(transform);
 				magis.GetComponent<LineMagic>().linkLine(gameObject);
 

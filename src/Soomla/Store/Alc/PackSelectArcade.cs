@@ -54,7 +54,7 @@ namespace Soomla.Store.Alc {
 				for (int i = 0; Mathf.Pow(10,i) <= score; i++) {
 					Vector3 tempos = new Vector3(this.transform.position.x+3.75f - i*numspace, this.transform.position.y-0.3f, -3);
 					Quaternion tempquat = Quaternion.identity;
-					nums[i] = (GameObject)Instantiate(numberPrefab, tempos, tempquat);
+					nums[i] = Instantiate(numberPrefab, tempos, tempquat);
 					// Extracts the i-th decimal digit, e.g. 472 with i = 1 gives 7.
 					int nr = Mathf.FloorToInt((score%Mathf.Pow(10,i+1))/Mathf.Pow(10,i));
 					nums[i].GetComponent<SpriteRenderer>().sprite = numbers[nr];
