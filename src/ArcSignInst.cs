@@ -61,7 +61,7 @@ public class ArcSignInst : MonoBehaviour {
 	    // Ends any drag once the pointer is released or a second touch appears.
 	    if(!Inp.getHitGlob() || Inp.getHitDouble())
         {
-            if(dragging && dragging)
+            if(dragging)
             {
                 tapUp();
             }
@@ -207,8 +207,6 @@ public class ArcSignInst : MonoBehaviour {
             // Frees the node only if this symbol is the one holding it.
             if(other.gameObject.GetComponent<NodeInst>().sign == gameObject)
             {
-                Color[] tmp = new Color[1];
-                tmp[0] = Color.white;
                 other.gameObject.GetComponent<NodeInst>().changeNode(null);
                 other.gameObject.GetComponent<NodeInst>().ocupied = false;
                 isdone = false;

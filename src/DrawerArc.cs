@@ -86,10 +86,10 @@ public class DrawerArc : MonoBehaviour
 		}
 		for (int i = 0; i < lines.Length; i++)
 		{
-			minx = Mathf.Min(Mathf.Min(minx, lines[i].x1, lines[i].x2));
-			maxx = Mathf.Max(Mathf.Max(maxx, lines[i].x1, lines[i].x2));
-			miny = Mathf.Min(Mathf.Min(miny, lines[i].y1, lines[i].y2));
-			maxy = Mathf.Max(Mathf.Max(maxy, lines[i].y1, lines[i].y2));
+			minx = Mathf.Min(minx, lines[i].x1, lines[i].x2);
+			maxx = Mathf.Max(maxx, lines[i].x1, lines[i].x2);
+			miny = Mathf.Min(miny, lines[i].y1, lines[i].y2);
+			maxy = Mathf.Max(maxy, lines[i].y1, lines[i].y2);
 		}
 		for (int i = 0; i < circs.Length; i++)
 		{
@@ -466,9 +466,9 @@ public class DrawerArc : MonoBehaviour
 	{
 		float length = Mathf.Sqrt((lines[i].x1 - lines[i].x2) * (lines[i].x1 - lines[i].x2) + (lines[i].y1 - lines[i].y2) * (lines[i].y1 - lines[i].y2));
 		Vector3 midpoint = new Vector3((lines[i].x1 + lines[i].x2) / 2f, (lines[i].y1 + lines[i].y2) / 2f, 1);
-		// Atan of the slope gives the line angle in degrees (57.29578 = 180/π). Atan is enough
-		// because a segment looks the same when turned by 180°.
-		Quaternion angle = Quaternion.Euler(new Vector3(0, 0, 57.29578f * Mathf.Atan((lines[i].y1 - lines[i].y2) / (lines[i].x1 - lines[i].x2))));
+		// Atan of the slope gives the line angle, turned into degrees. Atan is enough because a
+		// segment looks the same when turned by 180°.
+		Quaternion angle = Quaternion.Euler(new Vector3(0, 0, Mathf.Rad2Deg * Mathf.Atan((lines[i].y1 - lines[i].y2) / (lines[i].x1 - lines[i].x2))));
 		GameObject tempLineObj = Instantiate(linePrefab, midpoint, angle);
 		tempLineObj.transform.localScale = new Vector3((length / lineSize.x), 1, 1);
 		lines[i].inst = tempLineObj;

@@ -64,10 +64,10 @@ public class GenTilePic : MonoBehaviour
 
         for (int i = 0; i < lines.Length; i++)
         {
-            minx = Mathf.Min(Mathf.Min(minx, lines[i].x1, lines[i].x2));
-            maxx = Mathf.Max(Mathf.Max(maxx, lines[i].x1, lines[i].x2));
-            miny = Mathf.Min(Mathf.Min(miny, lines[i].y1, lines[i].y2));
-            maxy = Mathf.Max(Mathf.Max(maxy, lines[i].y1, lines[i].y2));
+            minx = Mathf.Min(minx, lines[i].x1, lines[i].x2);
+            maxx = Mathf.Max(maxx, lines[i].x1, lines[i].x2);
+            miny = Mathf.Min(miny, lines[i].y1, lines[i].y2);
+            maxy = Mathf.Max(maxy, lines[i].y1, lines[i].y2);
         }
 
         for (int i = 0; i < circs.Length; i++)

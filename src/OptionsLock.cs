@@ -46,11 +46,11 @@ public class OptionsLock : MonoBehaviour {
 				else {
 					if (port){
 						opt = 1;
-						Screen.orientation = ScreenOrientation.Portrait;;
+						Screen.orientation = ScreenOrientation.Portrait;
 					}
 					else {
 						opt = 2;
-						Screen.orientation = ScreenOrientation.LandscapeRight;;
+						Screen.orientation = ScreenOrientation.LandscapeRight;
 					}
 					this.GetComponent<SpriteRenderer>().color = new Color(1.0f,1.0f,1.0f,1.0f);
 					// Dim the partner button, since only one orientation lock can be active.
