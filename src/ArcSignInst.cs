@@ -79,7 +79,7 @@ public class ArcSignInst : MonoBehaviour {
         }
         if(Inp.getHitDown(gameObject))
         {
-            tapDownx();
+            tapDown();
         }
         if(Inp.getHitUp(gameObject))
         {
@@ -125,7 +125,7 @@ public class ArcSignInst : MonoBehaviour {
         }
     }
 
-    public void tapDownx()
+    public void tapDown()
     {
         // A drag cannot start while the camera is being dragged or during a two-finger touch.
         if(!dragging && !freeze && !(Camera.main.GetComponent<CamMove>().dragging) && !(Inp.getHitDouble()))
@@ -141,9 +141,9 @@ public class ArcSignInst : MonoBehaviour {
 
     /// <summary>
     /// Starts a drag whenever the global pointer is down, even if already dragging, unlike
-    /// tapDownx.
+    /// tapDown.
     /// </summary>
-    public void tapDownx2()
+    public void tapDownGlob()
     {
         if (!freeze && Inp.getHitGlob() && !(Inp.getHitDouble()))
         {

@@ -34,19 +34,19 @@ public class ArcadeSigilSpawner : MonoBehaviour
     public void drawS()
     {
         
-        int itemp=0;
+        int drawn=0;
         int r = -1;
         foreach (bool item in drawer.GetComponent<DrawerArc>().totdrew)
         {
             if (item)
             {
-                itemp++;
+                drawn++;
             }
         }
         // The pick range grows with the number of true entries in totdrew, minus two, at least 1
         // and capped at 6.99, so the index stays in 0..6. For example, 5 true entries give
         // floor(rand * 3), an index of 0, 1 or 2.
-        int i = Mathf.FloorToInt(Random.value * Mathf.Min(Mathf.Max(itemp - 2, 1), 6.99f));
+        int i = Mathf.FloorToInt(Random.value * Mathf.Min(Mathf.Max(drawn - 2, 1), 6.99f));
         // Fills the first empty slot from the front. When all three slots are full the round is
         // lost, and r stays -1, so nothing is written.
         if (tempsign[0] == -1)
@@ -183,7 +183,7 @@ public class ArcadeSigilSpawner : MonoBehaviour
             tempgost.SetObj(Instantiate(signPrefab, glob, Quaternion.identity));
             tempgost.inst.GetComponent<ArcSignInst>().spawner = this.gameObject;
             tempgost.inst.GetComponent<ArcSignInst>().changeSign(tempgost.color, tempgost.sig);
-            tempgost.inst.GetComponent<ArcSignInst>().tapDownx2();
+            tempgost.inst.GetComponent<ArcSignInst>().tapDownGlob();
             drawer.GetComponent<DrawerArc>().signs.Add(tempgost.inst);
 
             // Shifts the tray forward by one slot and leaves the back slot empty.

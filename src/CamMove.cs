@@ -80,12 +80,12 @@ public class CamMove : MonoBehaviour {
 				// means the fingers moved closer, which zooms out.
 				float factor = (touchDeltaMagOld - touchDeltaMag)/touchDeltaMagOld;
 				if (factor > 0.01f) {
-					Vector2 newOrtho = (t0.position+t1.position)/2;
+					Vector2 pinchMid = (t0.position+t1.position)/2;
 					float lastOrtho = gameObject.GetComponent<Camera>().orthographicSize;
 					// The world point under the pinch midpoint is taken before and after the
 					// resize. The camera shifts by the difference, so that point stays under the
 					// fingers.
-					Vector3 newTouchpos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(newOrtho.x, newOrtho.y, 0));
+					Vector3 newTouchpos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(pinchMid.x, pinchMid.y, 0));
 					if (asp < 1f) {
 						// The size is capped at twice the fit size from setSpan. A fall near a
 						// factor of 1 would make the division blow up, but the clamp holds it.
@@ -94,17 +94,17 @@ public class CamMove : MonoBehaviour {
 						gameObject.GetComponent<Camera>().orthographicSize = Mathf.Clamp(lastOrtho / (1f-factor), minZoom/asp, 2f*lerpSizeEnd);
 					}
 
-					Vector3 newMovepos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(newOrtho.x, newOrtho.y, -10));
+					Vector3 newMovepos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(pinchMid.x, pinchMid.y, -10));
 					gameObject.transform.position = new Vector3(Mathf.Clamp(gameObject.transform.position.x + (newTouchpos.x - newMovepos.x), mid.x-span.x, mid.x+span.x),
 						Mathf.Clamp(gameObject.transform.position.y + (newTouchpos.y - newMovepos.y), mid.y - span.y, mid.y+span.y), -10);
 
 				} else if (factor < 0.01f) {
-					Vector2 newOrtho = (t0.position+t1.position)/2;
+					Vector2 pinchMid = (t0.position+t1.position)/2;
 					float lastOrtho = gameObject.GetComponent<Camera>().orthographicSize;
-					Vector3 newTouchpos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(newOrtho.x, newOrtho.y, 0));
+					Vector3 newTouchpos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(pinchMid.x, pinchMid.y, 0));
 
 					gameObject.GetComponent<Camera>().orthographicSize = Mathf.Clamp(lastOrtho * (1f+factor), minZoom, 2f*lerpSizeEnd);
-					Vector3 newMovepos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(newOrtho.x, newOrtho.y, -10));
+					Vector3 newMovepos = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(pinchMid.x, pinchMid.y, -10));
 					gameObject.transform.position = new Vector3(Mathf.Clamp(gameObject.transform.position.x + (newTouchpos.x - newMovepos.x), mid.x-span.x, mid.x+span.x),
 						Mathf.Clamp(gameObject.transform.position.y + (newTouchpos.y - newMovepos.y), mid.y - span.y, mid.y+span.y), -10);
 				}

@@ -111,17 +111,17 @@ public class Drawer : MonoBehaviour {
     /// do.
     /// </summary>
     public bool isDone() {
-        bool tempbool = true;
+        bool alldone = true;
         foreach(Line l in lines) {
-            tempbool = l.inst.GetComponent<LineInst>().isdone && tempbool;
+            alldone = l.inst.GetComponent<LineInst>().isdone && alldone;
         }
         foreach(Circ c in circs) {
-            tempbool = c.inst.GetComponent<LineInst>().isdone && tempbool;
+            alldone = c.inst.GetComponent<LineInst>().isdone && alldone;
         }
         foreach (Sign s in signs) {
-            tempbool = s.inst.GetComponent<SignInst>().isdone && tempbool;
+            alldone = s.inst.GetComponent<SignInst>().isdone && alldone;
         }
-        return tempbool;
+        return alldone;
     }
 
     /// <summary>

@@ -884,7 +884,7 @@ public class DrawerArc : MonoBehaviour
 			tempsign[0] = spawner.GetComponent<ArcadeSigilSpawner>().tempsign[0];
 			tempsign[1] = spawner.GetComponent<ArcadeSigilSpawner>().tempsign[1];
 			tempsign[2] = spawner.GetComponent<ArcadeSigilSpawner>().tempsign[2];
-			int[] drew = new int[totlincirc];
+			int[] fadetime = new int[totlincirc];
 			int count = spawner.GetComponent<ArcadeSigilSpawner>().count;
 			for (int i = 0; i < totsign; i++)
 			{
@@ -892,7 +892,7 @@ public class DrawerArc : MonoBehaviour
 				ssignx[i] = signs[i].transform.position.x;
 				ssigny[i] = signs[i].transform.position.y;
 			}
-			SaveLoad.savedSignsArc.setState(StoreCont.packSelected, ssigntype, ssignx, ssigny, score, comboMult, comboTime, tempsign, totdrew, waiting, drew, count);
+			SaveLoad.savedSignsArc.setState(StoreCont.packSelected, ssigntype, ssignx, ssigny, score, comboMult, comboTime, tempsign, totdrew, waiting, fadetime, count);
 			SaveLoad.SaveArc();
 		}
 	}

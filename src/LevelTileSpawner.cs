@@ -106,11 +106,10 @@ public class LevelTileSpawner : MonoBehaviour
             Touch touchZero = Input.GetTouch(0);
             Touch touchOne = Input.GetTouch(1);
 
-            // These are the current positions, despite the names; the pinch is compared with the
-            // distance saved when the two-finger touch began.
-            Vector2 touchZeroPrevPos = touchZero.position;
-            Vector2 touchOnePrevPos = touchOne.position;
-            touchDeltaMag = (touchZeroPrevPos - touchOnePrevPos).magnitude;
+            // The pinch is compared with the distance saved when the two-finger touch began.
+            Vector2 touchZeroPos = touchZero.position;
+            Vector2 touchOnePos = touchOne.position;
+            touchDeltaMag = (touchZeroPos - touchOnePos).magnitude;
 
             // changedsize is not changed here. Zoom steps ±0.05 from the stored zoom, clamped to
             // 0.15–0.5. A change of less than 1 pixel counts as spreading.

@@ -12,9 +12,9 @@ public class SelectionTitle : MonoBehaviour {
 	private GameObject cam;
 	void Start () {
 		// packSelected is 1-based, so it must be at least 1 here.
-		GameObject clone9 = Instantiate(pics[StoreCont.packSelected-1], this.transform.position, Quaternion.identity);
-		clone9.transform.localScale = new Vector3(0.9f,0.9f,1);
-		clone9.transform.SetParent(cam.transform);
+		GameObject title = Instantiate(pics[StoreCont.packSelected-1], this.transform.position, Quaternion.identity);
+		title.transform.localScale = new Vector3(0.9f,0.9f,1);
+		title.transform.SetParent(cam.transform);
 	}
 	
 	// Update is called once per frame

@@ -21,7 +21,7 @@ public class SignPic : MonoBehaviour {
             if (GetComponentInParent<SignInst>() != null) {
                 GetComponentInParent<SignInst>().tapDown();
             } else if (GetComponentInParent<ArcSignInst>() != null) {
-                GetComponentInParent<ArcSignInst>().tapDownx();
+                GetComponentInParent<ArcSignInst>().tapDown();
             }
         }
         if (Inp.getHitUp(gameObject)) {
